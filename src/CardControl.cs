@@ -141,12 +141,12 @@ public class CardControl : MonoBehaviour
     {
         if(!isSameCard)
         {
-            transform.DOLocalRotate(new Vector3(0, 90, 0), 0.1f).OnComplete(() => resetyRotaionCardSetp_1());
+            transform.DOLocalRotate(new Vector3(0, 90, 0), 0.1f).OnComplete(() => resetRotationCardStep_1());
         }
         
     }
 
-    private void resetyRotaionCardSetp_1()
+    private void resetRotationCardStep_1()
     {        
         i_image.sprite = GameControl.instance.s_cardBase;
         transform.DOLocalRotate(new Vector3(0, 0, 0), 0.1f);
