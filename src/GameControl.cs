@@ -111,8 +111,8 @@ public class GameControl : MonoBehaviour
 		for (int i = 0; i < view.transform.childCount; i++)
 		{
 			GameObject cardView = view.transform.GetChild(i).gameObject;
-			bool isChangeOTher = true;
-			while (isChangeOTher)
+			bool isChangeOther = true;
+			while (isChangeOther)
 			{
 				int RandomID = Random.Range(0, idList.Count);
 				int id = idList[RandomID];
@@ -124,12 +124,12 @@ public class GameControl : MonoBehaviour
 				}
 				else
 				{
-					isChangeOTher = false;
+					isChangeOther = false;
 					for (int j = 0; j < idListCount.Length; j++)
 					{
 						if (idListCount[j] < 2)
 						{
-							isChangeOTher = true;
+							isChangeOther = true;
 						}
 					}
 				}
